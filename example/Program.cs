@@ -35,8 +35,16 @@ public static class Program {
 			string path = o.name;
 			for (Transform t = o.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
 			AudioSource audio = o.GetComponent<AudioSource>();
+			UISprite sprite = o.GetComponent<UISprite>();
+			UILabel label = o.GetComponent<UILabel>();
+			UIPanel panel = o.GetComponent<UIPanel>();
+			UITexture texture = o.GetComponent<UITexture>();
 			Console.WriteLine("  " + path + " " + o.transform.localPosition
-				+ (audio != null && audio.isPlaying ? " playing " + audio.clip.name : ""));
+				+ (audio != null && audio.isPlaying ? " playing " + audio.clip.name : "")
+				+ (sprite != null ? " sprite " + sprite.spriteName + (sprite.fillAmount < 1 ? " fill " + sprite.fillAmount.ToString("0.00") : "") : "")
+				+ (label != null ? " label \"" + label.text + "\"" : "")
+				+ (panel != null ? " alpha " + panel.alpha.ToString("0.00") : "")
+				+ (texture != null ? " uv.x " + texture.uvRect.x.ToString("0.00") : ""));
 		}
 	}
 }

@@ -32,8 +32,8 @@ public class PlatformManager_Scripts : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Idle stops the tween and clears mFly, so the next FLY state starts a fresh move.
-		if(mPlayer.MPlayerState == ePLAYER_STATE.ePLAYER_STATE_IDLE){
+		// Wait (the player has landed) stops the tween and clears mFly, so the next FLY starts anew.
+		if(mPlayer.MPlayerState == ePLAYER_STATE.ePLAYER_STATE_WAIT){
 			mFly = false;
 			iTween.Stop(gameObject);
 		}else if(mPlayer.MPlayerState == ePLAYER_STATE.ePLAYER_STATE_FLY && !mFly){

@@ -1,6 +1,15 @@
 using UnityEngine;
 using System.Collections;
 
+public enum ePLAYER_STATE {
+	ePLAYER_STATE_WAIT,
+	ePLAYER_STATE_EFFECT,
+	ePLAYER_STATE_FLY,
+	ePLAYER_STATE_ROTATE,
+	ePLAYER_STATE_FINISH,
+	ePLAYER_STATE_LOSE
+}
+
 /// <summary>
 /// Drives the player sprite through wait, charge, fly and finish states, reacting to the game state
 /// the touch manager sets.
