@@ -14,6 +14,8 @@ public static class Scenes {
 		Engine.Scenes["GameScene"] = GameScene;
 		Engine.Scenes["PathTest"] = () => Child("PathObject", null).AddComponent<PathTest_Scripts>();
 		Resources.Registered["Prefabs/Building"] = GameObject.Prefab("Building", () => Building(null));
+		Resources.Registered["Prefabs/Menu/ItemRanking"] = GameObject.Prefab("ItemRanking", ItemRanking);
+		Resources.Registered["Prefabs/Menu/RowFriend"] = GameObject.Prefab("RowFriend", RowFriend);
 	}
 
 	static GameObject Child(string name, GameObject parent) {
@@ -37,6 +39,30 @@ public static class Scenes {
 		Child("GoogleAnalytics", null).AddComponent<GoogleAnalytics>();
 	}
 
+	static UILabel Label(string name, GameObject parent) {
+		return Child(name, parent).AddComponent<UILabel>();
+	}
+
+	static GameObject ItemRanking() {
+		GameObject item = Child("ItemRanking", null);
+		LoadDataItemRanking_Scripts row = item.AddComponent<LoadDataItemRanking_Scripts>();
+		row.mRanking = Label("Rank", item);
+		row.mRanking.fontSize = 40;
+		row.mNameItem = Label("Name", item);
+		row.mScoreItem = Label("Score", item);
+		row.mAva = Child("Avatar", item).AddComponent<UITexture>();
+		return item;
+	}
+
+	static GameObject RowFriend() {
+		GameObject row = Child("RowFriend", null), avatar = Child("Avatar", row);
+		avatar.AddComponent<UITexture>();
+		avatar.AddComponent<LoadDataItems_Scripts>();
+		Child("BtnFBInvite", row).AddComponent<LoadDataItems_Scripts>();
+		Label("LblFriendName", row).gameObject.AddComponent<LoadDataItems_Scripts>();
+		return row;
+	}
+
 	static T Sprite<T>(string name, GameObject parent, string sprite) where T : MonoBehaviour, new() {
 		GameObject o = Child(name, parent);
 		o.AddComponent<UISprite>().spriteName = sprite;
@@ -46,7 +72,7 @@ public static class Scenes {
 	// A tower: its roof is the box that the player lands on, 100 above its position.
 	static GameObject Building(GameObject parent) {
 		PlatformManager_Scripts building = Sprite<PlatformManager_Scripts>("Building", parent, "building");
-		building.gameObject.box = new Rect(-50, 70, 100, 30);
+		building.gameObject.box = new Rect(-100, 70, 200, 30);
 		return building.gameObject;
 	}
 
@@ -70,5 +96,17 @@ public static class Scenes {
 		GameObject scripts = Child("Scripts", game);
 		scripts.AddComponent<GameManager_Scripts>();
 		scripts.AddComponent<TouchManager_Scripts>();
+		GameObject ranking = Child("Scroll", Child("RankingPanel", game));
+		ranking.AddComponent<UIPanel>();
+		GameObject board = Child("LeaderBoard", ranking);
+		board.AddComponent<UIGrid>().enabled = false;
+		LeaderBoard_Scripts leaderBoard = board.AddComponent<LeaderBoard_Scripts>();
+		Child("MenuManager", game).AddComponent<MenuManager_Scripts>();
+		GameObject friends = Child("FriendPanel", game);
+		friends.AddComponent<SpringPanel>();
+		Child("ListFriend", Child("Scroll", friends)).AddComponent<ListFriendCreate_Scripts>();
+		FacebookManager facebook = Child("Facebook", game).AddComponent<FacebookManager>();
+		facebook.URL = RankingServer.Start();
+		facebook.mLeaderBoard = leaderBoard;
 	}
 }

@@ -157,6 +157,7 @@ public class FacebookManager : MonoBehaviour {
 			}else if(apiQuery == appID+"/scores"){
 				listPlayed = JsonMapper.ToObject<FacebookListPlayed>(result.Text);
 				mLeaderBoard.CreateItem(listPlayed);
+				GetListFriend();
 			}else if(apiQuery == "me?fields=name"){
 				myFacebook = JsonMapper.ToObject<FacebookFriend>(result.Text);
 				// Score posting waits until the name is known, so myFacebook is set before the
@@ -182,6 +183,7 @@ public class FacebookManager : MonoBehaviour {
 	#endregion 
 	//EVENT POST SCORE
 	public void POSTMyInfo(int type){
+		StartCoroutine(POSTData(type));
 	}
 	private IEnumerator POSTData(int type){
 		// The JSON is built by concatenation, so a quote in the name ends up unescaped in the

@@ -12,7 +12,7 @@ public class GameTests {
 
 	static void Game() {
 		StartTests.Boot();
-		Engine.Load("GameScene");
+		Program.Command("load GameScene");
 		Engine.Run(0.5f);
 	}
 
@@ -149,23 +149,24 @@ public class GameTests {
 	public void AMissFallsCrashesShakesShowsTheCrackStopsTheBuildingsAndIgnoresTouch() {
 		Game();
 		Jump(0.1f);
-		Jump(0.2f, 1f);
+		Jump(0.1f);
+		Jump(0.05f, 1f);
 		Assert.Equal("(0, -485, 0)", Player.transform.localPosition.ToString());
 		Assert.Equal("gam_down", Player.GetComponent<UISprite>().spriteName);
 		Assert.True(StartTests.Logged("sound: jump_down"));
 		Assert.NotEqual(0f, GameObject.Find("UI Root").transform.localPosition.y);
 		Assert.True(GameObject.Find("Crack").activeSelf);
-		float x = Tower(2).transform.localPosition.x;
+		float x = Tower(3).transform.localPosition.x;
 		Jump(0.2f);
-		Assert.Equal(x, Tower(2).transform.localPosition.x);
+		Assert.Equal(x, Tower(3).transform.localPosition.x);
 		Assert.Equal(eGAME_STATE.eGAME_STATE_FINISH, Manager.MGameState);
-		Assert.Equal(1, PlayerPrefs.GetInt("Score"));
+		Assert.Equal(2, PlayerPrefs.GetInt("Score"));
 	}
 
 	[Fact]
 	public void AClickMovesTheObjectAlongItsPathInOneSecond() {
 		StartTests.Boot();
-		Engine.Load("PathTest");
+		Program.Command("load PathTest");
 		Engine.Press();
 		Engine.Run(0.5f);
 		Transform moved = GameObject.Find("PathObject").transform;

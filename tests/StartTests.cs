@@ -9,7 +9,7 @@ public class StartTests {
 	public static void Boot(bool rooted = false) {
 		Root.Rooted = rooted;
 		Scenes.Register();
-		Engine.Load(Scenes.First);
+		Program.Command("load " + Scenes.First);
 	}
 
 	public static bool Logged(string text) { return Debug.Logged.Any(l => l.Contains(text)); }
@@ -17,9 +17,9 @@ public class StartTests {
 	[Fact]
 	public void SplashShowsThreeSecondsThenLoadsStartScene() {
 		Boot();
-		Engine.Run(2.9f);
+		Engine.Run(3 - 1 / 60f);
 		Assert.Equal("Splash", Engine.Scene);
-		Engine.Run(0.2f);
+		Engine.Step();
 		Assert.Equal("StartScene", Engine.Scene);
 	}
 
