@@ -6,13 +6,13 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class StartTests {
-	public static void Boot(bool rooted = false) {
+	internal static void Boot(bool rooted = false) {
 		Root.Rooted = rooted;
 		Scenes.Register();
 		Program.Command("load " + Scenes.First);
 	}
 
-	public static bool Logged(string text) { return Debug.Logged.Any(l => l.Contains(text)); }
+	internal static bool Logged(string text) { return Debug.Logged.Any(l => l.Contains(text)); }
 
 	[Fact]
 	public void SplashShowsThreeSecondsThenLoadsStartScene() {
