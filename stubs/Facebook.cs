@@ -51,7 +51,11 @@ public static class FB {
 			scores.Add(Entry((string)user["id"], (string)user["name"], int.Parse(form["score"])));
 			answer = "true";
 		}
-		else if (query.EndsWith("/scores")) answer = Ranking(scores.Where(s => query != user["id"] + "/scores" || (string)s["user"]["id"] == (string)user["id"]));
+		else if (query.EndsWith("/scores")) {
+			string me = (string)user["id"];
+			bool mine = query == me + "/scores";
+			answer = Ranking(scores.Where(s => !mine || (string)s["user"]["id"] == me));
+		}
 		else if (method == Facebook.HttpMethod.POST) answer = Keep(call);
 		Answer(call, answer, callback);
 	}

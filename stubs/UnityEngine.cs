@@ -341,6 +341,7 @@ public static class Engine {
 		r.endOfFrame = y is WaitForEndOfFrame;
 	}
 
+	// Scripts added during this frame's Start or Update wait for the next frame, as in the engine.
 	static List<MonoBehaviour> Behaviours() {
 		return Objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled && b.awoken).ToList();
 	}
@@ -348,8 +349,9 @@ public static class Engine {
 	/// <summary>One frame: Start, Update, coroutines, 2D contacts, end of frame, then a pending
 	/// scene load.</summary>
 	public static void Step() {
-		foreach (MonoBehaviour b in Behaviours()) if (!b.started) { b.started = true; Call(b, "Start"); }
-		foreach (MonoBehaviour b in Behaviours()) if (b && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
+		List<MonoBehaviour> live = Behaviours();
+		foreach (MonoBehaviour b in live) if (!b.started) { b.started = true; Call(b, "Start"); }
+		foreach (MonoBehaviour b in live) if (b && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
 		foreach (Routine r in routines.ToList()) if (!r.endOfFrame && r.frame < frame && Time.time >= r.at) Resume(r);
 		Contacts();
 		foreach (Routine r in routines.ToList()) if (r.endOfFrame) Resume(r);
