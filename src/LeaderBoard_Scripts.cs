@@ -18,6 +18,10 @@ public class LeaderBoard_Scripts : MonoBehaviour {
 		if(mNumberItem == listPlayed.data.Count)
 			return;
 		mNumberItem = listPlayed.data.Count;
+		// The rows of the last list go, so a new list is not drawn on top of them.
+		for(int i = 0;i<transform.childCount;i++){
+			Destroy(transform.GetChild(i).gameObject);
+		}
 		for(int i =0;i<listPlayed.data.Count;i++){
 			LoadDataItemRanking_Scripts newItem = (Instantiate(mItemRank) as GameObject).GetComponent<LoadDataItemRanking_Scripts>();
 			newItem.transform.parent = transform;

@@ -20,10 +20,9 @@ public class ListFriendCreate_Scripts : MonoBehaviour {
 	
 	}
 	private IEnumerator LoadFriend(){
-		// Old rows are only deactivated, never destroyed, so each rebuild keeps the previous rows
-		// in the hierarchy.
+		// Old rows are destroyed, so each rebuild leaves only the new rows in the hierarchy.
 		for(int i = 0;i<transform.childCount;i++){
-			transform.GetChild(i).gameObject.SetActive(false);
+			Destroy(transform.GetChild(i).gameObject);
 		}
 		countFriend = mMenuManager.ListFriendFB.Count;
 		GameObject friend = Resources.Load("Prefabs/Menu/RowFriend") as GameObject;

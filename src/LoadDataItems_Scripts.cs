@@ -4,7 +4,7 @@ using System.Collections;
 public class LoadDataItems_Scripts : MonoBehaviour {
 	private MenuManager_Scripts mMenuManager;
 	// Use this for initialization
-	private double mIDUser = 0;
+	private string mIDUser = "";
 	void Start () {
 		mMenuManager = GameObject.Find("MenuManager").GetComponent<MenuManager_Scripts>();
 		// One script serves several row children, and the object name picks the role.
@@ -12,8 +12,7 @@ public class LoadDataItems_Scripts : MonoBehaviour {
 			StartCoroutine(LoadImage());
 		}else if(gameObject.name == "BtnFBInvite"){
 			Debug.Log(mMenuManager.ListFriendFB[int.Parse(transform.parent.name)].ID);
-			// The ID is kept as a double; very long numeric IDs can lose digits.
-			mIDUser = double.Parse(mMenuManager.ListFriendFB[int.Parse(transform.parent.name)].ID);
+			mIDUser = mMenuManager.ListFriendFB[int.Parse(transform.parent.name)].ID;
 		}else if(gameObject.name == "LblFriendName"){
 			GetComponent<UILabel>().text = mMenuManager.ListFriendFB[int.Parse(transform.parent.name)].Name;
 		}

@@ -24,7 +24,7 @@ public class MenuManager_Scripts : MonoBehaviour {
 			return list;
 		}
 	}
-	public void InviteFriend(double id){
-		FacebookManager.Instance.InviteFriend(id.ToString("0"), "Come and jump the towers with me!", "Invite");
+	public void InviteFriend(string id){
+		FacebookManager.Instance.InviteFriend(id, "Come and jump the towers with me!", "Invite");
 	}
 }

@@ -213,6 +213,9 @@ public class Player_Scripts : MonoBehaviour {
 		ht.Add("easetype", iTween.EaseType.linear);
 		iTween.RotateTo(mPlayer.gameObject, ht);
 		yield return new WaitForSeconds(timeFly/2);
+		// A landing on the way up ends the flight there.
+		if (mCheckGoal)
+			yield break;
 		
 		ht.Clear();
 		ht.Add("y", -2f);

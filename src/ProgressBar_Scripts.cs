@@ -35,7 +35,7 @@ public class ProgressBar_Scripts : MonoBehaviour {
 		{
 			mStep = (mMax - mMin)/25;
 		}
-		mProgress.fillAmount += mStep;
+		mProgress.fillAmount = mValuePro;
 	}
 
 	public float GetProgress()

@@ -24,7 +24,9 @@ public class Object {
 		return copy;
 	}
 	public static void DontDestroyOnLoad(Object o) { ((GameObject)o).kept = true; }
-	public static void Destroy(Object o) {
+	/// <summary>As in the engine, the object goes at the end of the frame.</summary>
+	public static void Destroy(Object o) { Engine.doomed.Add(o); }
+	internal static void DestroyNow(Object o) {
 		o.destroyed = true;
 		Component c = o as Component;
 		if (c != null) { c.gameObject.components.Remove(c); return; }
@@ -32,7 +34,7 @@ public class Object {
 		Engine.objects.Remove(g);
 		foreach (Component part in g.components) part.destroyed = true;
 		g.transform.parent = null;
-		foreach (Transform child in g.transform.children.ToList()) Destroy(child.gameObject);
+		foreach (Transform child in g.transform.children.ToList()) DestroyNow(child.gameObject);
 	}
 }
 
@@ -258,6 +260,7 @@ public static class Engine {
 	internal static List<GameObject> objects = new List<GameObject>();
 	static List<Routine> routines = new List<Routine>();
 	static List<Component> waiting = new List<Component>();
+	internal static List<Object> doomed = new List<Object>();
 	static HashSet<(GameObject, GameObject)> touching = new HashSet<(GameObject, GameObject)>();
 	static int building, frame;
 	internal static string pending;
@@ -268,8 +271,8 @@ public static class Engine {
 
 	/// <summary>Drops every object, scene, asset, setting and log line; the next run repeats.</summary>
 	public static void Reset() {
-		foreach (GameObject o in objects.ToList()) Object.Destroy(o);
-		routines.Clear(); touching.Clear(); Scenes.Clear(); Resources.Registered.Clear(); PlayerPrefs.ints.Clear(); Debug.Logged.Clear();
+		foreach (GameObject o in objects.ToList()) Object.DestroyNow(o);
+		doomed.Clear(); routines.Clear(); touching.Clear(); Scenes.Clear(); Resources.Registered.Clear(); PlayerPrefs.ints.Clear(); Debug.Logged.Clear();
 		Random.generator = new System.Random(1);
 		Time.time = frame = 0;
 		pending = Scene = null;
@@ -278,7 +281,7 @@ public static class Engine {
 
 	/// <summary>Drops the objects not kept by DontDestroyOnLoad and builds the named scene.</summary>
 	public static void Load(string name) {
-		foreach (GameObject o in objects.Where(o => o.transform.parent == null && !o.kept).ToList()) Object.Destroy(o);
+		foreach (GameObject o in objects.Where(o => o.transform.parent == null && !o.kept).ToList()) Object.DestroyNow(o);
 		Scene = name;
 		Build(() => { Scenes[name](); return null; });
 	}
@@ -355,6 +358,8 @@ public static class Engine {
 		foreach (Routine r in routines.ToList()) if (!r.endOfFrame && r.frame < frame && Time.time >= r.at) Resume(r);
 		Contacts();
 		foreach (Routine r in routines.ToList()) if (r.endOfFrame) Resume(r);
+		doomed.ForEach(Object.DestroyNow);
+		doomed.Clear();
 		frame++;
 		Time.time = frame * Time.deltaTime;
 		if (pending != null) { string name = pending; pending = null; Load(name); }

@@ -28,7 +28,7 @@ public class iTween : MonoBehaviour {
 	public static void RotateTo(GameObject target, Hashtable args) { Launch(target, "rotation", args, false); }
 	public static void ValueTo(GameObject target, Hashtable args) { Launch(target, "value", args, false); }
 	public static void Stop(GameObject target) {
-		foreach (iTween tween in target.components.OfType<iTween>().ToList()) Destroy(tween);
+		foreach (iTween tween in target.components.OfType<iTween>().ToList()) DestroyNow(tween);
 	}
 
 	// The arguments are read at once: the callers reuse and clear their Hashtable.
@@ -100,6 +100,6 @@ public class iTween : MonoBehaviour {
 			from = to;
 			to = back;
 			elapsed = 0;
-		} else Destroy(this);
+		} else DestroyNow(this);
 	}
 }

@@ -49,6 +49,9 @@ public class FacebookTests {
 	public void AFailedScorePostStillLoadsTheLeaderboard() {
 		Game(refused: "me/scores");
 		Assert.Equal(new[] { "bob ray", "di park" }, Rows().Select(r => r.mNameItem.text));
+		FB.Refused = null;
+		Program.Command("call Facebook PostScore");
+		Assert.Equal(new[] { "bob ray", "ann lee", "di park" }, Rows().Select(r => r.mNameItem.text));
 	}
 
 	[Fact]
@@ -71,7 +74,7 @@ public class FacebookTests {
 	public void ARowInvitesItsFriend() {
 		Game();
 		Program.Command("call ListFriend/1/BtnFBInvite InviteNow");
-		Assert.True(StartTests.Logged("FB: apprequest to 1005: Invite"));
+		Assert.True(StartTests.Logged("FB: apprequest to 10150000000000005: Invite"));
 	}
 
 	[Fact]

@@ -40,10 +40,10 @@ public class GameTests {
 	public void HeldBarRisesThenFalls() {
 		Game();
 		Engine.Press();
-		Engine.Run(24 / 60f);
-		Assert.Equal(0.96f, Bar.fillAmount, 3);
+		Engine.Run(25 / 60f);
+		Assert.Equal(1f, Bar.fillAmount, 3);
 		Engine.Run(2 / 60f);
-		Assert.Equal(0.88f, Bar.fillAmount, 3);
+		Assert.Equal(0.92f, Bar.fillAmount, 3);
 	}
 
 	[Fact]
@@ -125,6 +125,18 @@ public class GameTests {
 		Jump(0.1f);
 		Assert.Equal(2, PlayerPrefs.GetInt("Score"));
 		Assert.Equal(2, PlayerPrefs.GetInt("HighScore"));
+	}
+
+	[Fact]
+	public void ALandingOnTheWayUpKeepsThePlayerOnTheTower() {
+		Game();
+		Engine.Press();
+		Engine.Run(0.1f);
+		Engine.Release();
+		Engine.Run(0.3f);
+		Player.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = Tower(1).gameObject });
+		Engine.Run(1f);
+		Assert.InRange(Player.transform.localPosition.y - Tower(1).transform.localPosition.y, 130, 133);
 	}
 
 	[Fact]
