@@ -130,10 +130,7 @@ public class GameTests {
 	[Fact]
 	public void ALandingOnTheWayUpKeepsThePlayerOnTheTower() {
 		Game();
-		Engine.Press();
-		Engine.Run(0.1f);
-		Engine.Release();
-		Engine.Run(0.3f);
+		Jump(0.1f, 0.3f);
 		Player.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = Tower(1).gameObject });
 		Engine.Run(1f);
 		Assert.InRange(Player.transform.localPosition.y - Tower(1).transform.localPosition.y, 130, 133);
