@@ -63,7 +63,7 @@ public class Player_Scripts : MonoBehaviour {
 		{
 			case ePLAYER_STATE.ePLAYER_STATE_WAIT:
 				// Entering charge moves the sprite 25 right and 10 down and starts a faster 0.3 s
-				// bob; ChangeGramGoal undoes the same offset.
+				// bob; ChangeGamGoal undoes the same offset.
 				if (mGameM.MGameState == eGAME_STATE.eGAME_STATE_POW)
 				{
 					mPlayer.spriteName = "gam_charge";
@@ -243,11 +243,11 @@ public class Player_Scripts : MonoBehaviour {
 			mGameM.SetNumberTower(coll.gameObject.GetComponent<PlatformManager_Scripts>().MIndexTower);
 			mPlayerState = ePLAYER_STATE.ePLAYER_STATE_WAIT;
 			mPowValue.ResetProgress();
-			StartCoroutine(ChangeGramGoal());
+			StartCoroutine(ChangeGamGoal());
 		}
 	}
 
-	IEnumerator ChangeGramGoal() 
+	IEnumerator ChangeGamGoal() 
 	{
 		mPlayer.transform.localEulerAngles = new Vector3(0, 0, 0);
 		// Snaps onto the tower 130 above its position, first in the charge pose offset by (+25,
