@@ -7,7 +7,7 @@ public class StartSceneManager_Scripts : MonoBehaviour {
 	public static bool mRooted = true;
 
 	GoogleAd_Scripts mGGAd;
-	DirectTap mDirectap;
+	DirectTap mDirectTap;
 	static AndroidJavaClass checkRootedLib;
 	bool showDirect;
 
@@ -33,11 +33,11 @@ public class StartSceneManager_Scripts : MonoBehaviour {
 
 	IEnumerator ShowAds() 
 	{
-		// mDirectap is assigned here, before the first yield, so Start, which runs after Awake,
+		// mDirectTap is assigned here, before the first yield, so Start, which runs after Awake,
 		// can use it.
-		mDirectap = GetComponent<DirectTap>();
+		mDirectTap = GetComponent<DirectTap>();
 		yield return new WaitForSeconds(1f);
-		mDirectap.ShowIcons(6, 10000, "'bottom'");
+		mDirectTap.ShowIcons(6, 10000, "'bottom'");
 		yield return null;
 	}
 
@@ -48,7 +48,7 @@ public class StartSceneManager_Scripts : MonoBehaviour {
 		{
 			
 			// Icons are shown here and again from ShowAds a second later.
-			mDirectap.ShowIcons(6, 10000, "'bottom'");
+			mDirectTap.ShowIcons(6, 10000, "'bottom'");
 		}
 		else
 		{
@@ -69,7 +69,7 @@ public class StartSceneManager_Scripts : MonoBehaviour {
 			// Escape goes to the icon finish screen on the ad path and quits on the banner path.
 			if (!mRooted)
 			{
-				mDirectap.ShowFinishScreen(false);
+				mDirectTap.ShowFinishScreen(false);
 			}
 			else
 			{
@@ -82,7 +82,7 @@ public class StartSceneManager_Scripts : MonoBehaviour {
 	{
 		if (!mRooted)
 		{
-			mDirectap.DismissIcon();
+			mDirectTap.DismissIcon();
 		}
 		else if (mGGAd != null && mGGAd.BannerViewC != null)
 		{
