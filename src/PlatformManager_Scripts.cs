@@ -37,7 +37,6 @@ public class PlatformManager_Scripts : MonoBehaviour {
 			mFly = false;
 			iTween.Stop(gameObject);
 		}else if(mPlayer.MPlayerState == ePLAYER_STATE.ePLAYER_STATE_FLY && !mFly){
-			float mDistance = mPowValue.GetProgress()*20f;
 			mFly = true;
 			// One flight moves left by 1500 times the power bar progress over 1 second; at
 			// progress 0.4 that is 600 units.

@@ -147,7 +147,6 @@ public class Player_Scripts : MonoBehaviour {
 				{
 					mGameM.MGameState = eGAME_STATE.eGAME_STATE_FINISH;
 					Hashtable ht = new Hashtable();
-					ht.Clear();
 					ht.Add("y", -485f);
 					ht.Add("x", 0);
 					ht.Add("time", 0.2f);
