@@ -36,7 +36,7 @@ public class LeaderBoard_Scripts : MonoBehaviour {
 				
 			}
 			newItem.setNameItem(listPlayed.data[i].user.name.ToLower());
-			newItem.setScoreItem(listPlayed.data[i].score.ToString().ToLower());
+			newItem.setScoreItem(listPlayed.data[i].score.ToString());
 		}
 		// The grid is enabled after all rows exist, so it lays them out in one pass.
 		GetComponent<UIGrid>().enabled = true;

@@ -46,7 +46,7 @@ public class LoadDataItemRanking_Scripts : MonoBehaviour {
 		yield return t_load;
 		// A failed download or a destroyed row is ignored and leaves the avatar empty.
 		try{
-			mAva.mainTexture = t_load.texture as Texture;
+			mAva.mainTexture = t_load.texture;
 			mAva.SetDimensions(75,75);
 		}catch{}
 	}

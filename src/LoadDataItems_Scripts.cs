@@ -29,7 +29,7 @@ public class LoadDataItems_Scripts : MonoBehaviour {
 		string url = mMenuManager.ListFriendFB[int.Parse(transform.parent.name)].Avatar;
 		WWW t_load = new WWW(url);
 		yield return t_load;
-		GetComponent<UITexture>().mainTexture = t_load.texture as Texture;
+		GetComponent<UITexture>().mainTexture = t_load.texture;
 	}
 	public void InviteNow(){
 		mMenuManager.InviteFriend(mIDUser);
